@@ -230,9 +230,9 @@ public class Ball : MonoBehaviour
 
         float myDistanceY = ballUp.transform.localPosition.y - transform.localPosition.y;
 
-        // The target is the distance to ballUp, but without SetRelative it is used as an absolute
-        // local Y. After this short move the ball starts its first fall.
-        Tweener tweener = transform.gameObject.transform.DOLocalMoveY(myDistanceY, 0.1f).OnComplete(move_down); ;
+        // SetRelative moves the ball by the distance to ballUp, so it ends at ballUp's height. After
+        // this short move the ball starts its first fall.
+        Tweener tweener = transform.gameObject.transform.DOLocalMoveY(myDistanceY, 0.1f).SetRelative().OnComplete(move_down); ;
 
         Game.GetInstance().setLishtIndex(0);
     }

@@ -359,6 +359,7 @@ public class ColliderGroup : MonoBehaviour {
 			}
 		}
 		layerTotal ++;
+		upCurGameLevel();
 		layerSeries2Count ++;
 		// The score equals the number of layers passed or broken, one point each.
 		layerScore = layerTotal;

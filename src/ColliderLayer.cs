@@ -175,6 +175,7 @@ public class ColliderLayer : MonoBehaviour {
 		InitOneLayerGround(ColliderLayer.GroundCollType.normail);
 		CreateRandGround_Void();
 		CreatorRandGround_Untouch();
+		CreatorRandGround_Attrib();
 		if (Game.mode == 2) {
 			CreateLayerCoin_mode1();
 		}
@@ -187,12 +188,12 @@ public class ColliderLayer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The index comes from the size of VoidQuenes but is used straight as a segment index, so it
-	/// only ranges over 0..hole count-1; the coin appears with a 45 in 100 chance.
+	/// Picks one of the holes in VoidQuenes, so the coin sits over a gap; the coin appears with a 45
+	/// in 100 chance.
 	/// </summary>
 	public void CreateLayerCoin_mode1(){
 		int index = UnityEngine.Random.Range(0,VoidQuenes.Count);
-		GameObject coin = lstGround[index].transform.Find("GameObject").gameObject;
+		GameObject coin = lstGround[VoidQuenes[index]].transform.Find("GameObject").gameObject;
 		coin.SetActive(false);
 
 		float percent = UnityEngine.Random.Range(0,100);
