@@ -20,20 +20,28 @@ public static class Program
 				continue;
 			if (words[0] == "quit")
 				break;
-			else if (words[0] == "frames" && int.TryParse(arg, out int n))
-				Engine.Frames(n);
-			else if (words[0] == "click")
-				Console.WriteLine(scene.Click(arg) ? "clicked " + arg : "no active button " + arg);
-			else if (words[0] == "key" && Enum.TryParse(arg, out KeyCode key))
-				scene.Key(key);
-			else if (words[0] == "drag" && float.TryParse(arg, out float dx))
-				scene.Drag(dx);
-			else if (words[0] == "android" && scene.Android(arg.Split(' ')[0], arg.Contains(' ') ? arg.Substring(arg.IndexOf(' ') + 1) : ""))
-				continue;
-			else if (words[0] == "show")
-				Console.Write(scene.Show());
-			else
-				Console.WriteLine("unknown command: " + line);
+			// A handler that throws is reported and the game goes on, as in the engine.
+			try
+			{
+				if (words[0] == "frames" && int.TryParse(arg, out int n))
+					Engine.Frames(n);
+				else if (words[0] == "click")
+					Console.WriteLine(scene.Click(arg) ? "clicked " + arg : "no active button " + arg);
+				else if (words[0] == "key" && Enum.TryParse(arg, out KeyCode key))
+					scene.Key(key);
+				else if (words[0] == "drag" && float.TryParse(arg, out float dx))
+					scene.Drag(dx);
+				else if (words[0] == "android" && scene.Android(arg.Split(' ')[0], arg.Contains(' ') ? arg.Substring(arg.IndexOf(' ') + 1) : ""))
+					continue;
+				else if (words[0] == "show")
+					Console.Write(scene.Show());
+				else
+					Console.WriteLine("unknown command: " + line);
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine(e is System.Reflection.TargetInvocationException ? e.InnerException : e);
+			}
 		}
 	}
 }

@@ -107,6 +107,9 @@ public class JobTests
 		s.Ring(1).Tag("ground_collUntouch");
 		Assert.True(Play.Until(() => s.group.sceneState == ColliderGroup.SceneState.tmpSupperTime, 600));
 		Assert.True(Play.Until(() => s.group.layerScore == 2, 10));
+		s.Ring(2).Tag("ground_collUntouch");
+		Assert.True(Play.Until(() => s.ball.moveState == Ball.MoveState.Up, 200));
+		Assert.Equal(ColliderGroup.SceneState.tmpSupperTime, s.group.sceneState);
 		Assert.False(s.Ui("LoseUI").activeSelf);
 		Assert.True(Play.Until(() => s.group.sceneState == ColliderGroup.SceneState.Normail, 300));
 		Assert.Empty(Engine.errors);
