@@ -36,8 +36,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Material sharedMaterial { get { return shared; } }
-
 		internal override Component Copy()
 		{
 			var copy = (Renderer)base.Copy();
