@@ -101,8 +101,7 @@ public class JobTests
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode1");
 		ColliderGroup.layerSeries = 2;
-		s.GapUnderBall();
-		Assert.True(Play.Until(() => s.group.layerScore == 1, 600));
+		s.PassRingZero();
 		Assert.True(s.ball.effSupperYellow.activeSelf);
 		s.Ring(1).Tag("ground_collUntouch");
 		Assert.True(Play.Until(() => s.group.sceneState == ColliderGroup.SceneState.tmpSupperTime, 600));
@@ -120,10 +119,8 @@ public class JobTests
 	{
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode1");
-		s.GapUnderBall();
-		Assert.True(Play.Until(() => s.group.layerScore == 1, 600));
-		s.Ring(1).Tag("ground_collUntouch");
-		Assert.True(Play.Until(() => s.Ui("LoseUI").activeSelf, 600));
+		s.PassRingZero();
+		s.Lost(1);
 		Assert.True(s.Ui("LoseUI/Image/title1").activeSelf);
 		Assert.False(s.Ui("LoseUI/Image/title2").activeSelf);
 		Assert.Equal("1", s.Text("LoseUI/Image/score1"));
@@ -137,10 +134,8 @@ public class JobTests
 		Assert.NotEqual(scale, s.Ui("LoseUI/btnRevive").transform.localScale.x);
 
 		Assert.True(s.Click("LoseUI/btnRestart"));
-		s.GapUnderBall();
-		Assert.True(Play.Until(() => s.group.layerScore == 1, 600));
-		s.Ring(1).Tag("ground_collUntouch");
-		Assert.True(Play.Until(() => s.Ui("LoseUI").activeSelf, 600));
+		s.PassRingZero();
+		s.Lost(1);
 		Assert.Equal("lose", s.group.GetComponent<AudioSource>().clip.name);
 		Assert.True(Play.Until(() => s.Ui("LoseUI/Image/info2").activeSelf, 200));
 		Assert.False(s.Ui("LoseUI/Image/info1").activeSelf);
@@ -162,8 +157,7 @@ public class JobTests
 		Assert.Equal(turn, s.Ring(0).transform.rotation);
 		Assert.True(s.Click("StopUI/btnResume"));
 		Assert.False(s.Ui("StopUI").activeSelf || Game.isStop);
-		s.GapUnderBall();
-		Assert.True(Play.Until(() => s.group.layerScore == 1, 600));
+		s.PassRingZero();
 		s.Click("PlayUI/btnStop");
 		Assert.True(s.Click("StopUI/btnRestart"));
 		Assert.True(s.Ui("PlayUI").activeSelf && !s.Ui("StopUI").activeSelf);
@@ -277,8 +271,7 @@ public class JobTests
 		foreach (var a in sources)
 			a.Stop();
 		s.Click("MainUI/btnMode1");
-		s.GapUnderBall();
-		Assert.True(Play.Until(() => s.group.layerScore == 1, 600));
+		s.PassRingZero();
 		s.Lost(1);
 		Engine.Frames(100);
 		foreach (var a in sources)

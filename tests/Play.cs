@@ -90,4 +90,11 @@ static class Play
 
 	// Turns the tower so that the prefab's gap (segments 3 and 4 of ring 0) lies under the ball.
 	public static void GapUnderBall(this Scene s) { s.Drag(270); }
+
+	// Drops the ball through ring 0's gap, which scores the ring.
+	public static void PassRingZero(this Scene s)
+	{
+		s.GapUnderBall();
+		Assert.True(Until(() => s.group.layerScore == 1, 600));
+	}
 }

@@ -131,10 +131,9 @@ public class RuleTests
 	{
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode2");
-		s.GapUnderBall();
-		Assert.True(Play.Until(() => s.group.layerScore == 1, 600));
-		s.Ring(1).Tag("ground_collUntouch");
-		Assert.True(Play.Until(() => s.Ui("LoseUI/Image/info1").activeInHierarchy, 800));
+		s.PassRingZero();
+		s.Lost(1);
+		Assert.True(Play.Until(() => s.Ui("LoseUI/Image/info1").activeSelf, 100));
 		Assert.True(s.Ui("LoseUI/Image/title2").activeSelf && !s.Ui("LoseUI/Image/title1").activeSelf);
 		Assert.Equal("1", PlayerPrefs.GetString(Game.mode2Score_flag));
 		Assert.Equal("0", PlayerPrefs.GetString(Game.mode1Score_flag));
