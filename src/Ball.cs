@@ -599,7 +599,7 @@ public class Ball : MonoBehaviour
                     }
 
                     // Each landing in the run breaks one platform. When the last one is used, the
-                    // temporary super effect starts winding down.
+                    // state goes back to Normail so that tmp_switchEffect starts the wind-down.
                     if (ColliderGroup.GetInstance().supperSeries > 0 && ColliderGroup.GetInstance().sceneState != ColliderGroup.SceneState.SuperTime)
                     {
                         //这里木有判断躲过黄色缺口
@@ -610,6 +610,7 @@ public class Ball : MonoBehaviour
                         ColliderGroup.layerSeries = 0;
                         if (ColliderGroup.GetInstance().supperSeries == 0)
                         {
+                            ColliderGroup.GetInstance().sceneState = ColliderGroup.SceneState.Normail;
                             tmp_switchEffect(1.5f, 1, true);
                         }
 

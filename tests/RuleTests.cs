@@ -162,6 +162,9 @@ public class RuleTests
 		Assert.True(Play.Until(() => s.group.supperSeries == 0, 1000));
 		Assert.True(Play.Until(() => s.group.layerScore == 4, 2));
 		Assert.False(s.Ui("LoseUI").activeSelf);
+		// The third break winds the temporary super down; then a blocking segment ends the round.
+		Assert.True(Play.Until(() => s.group.sceneState == ColliderGroup.SceneState.Normail, 300));
+		s.Lost(4);
 	}
 
 	[Fact]
