@@ -685,8 +685,8 @@ public class Ball : MonoBehaviour
         }
         lzEffScale = effectList[0].transform.localScale;
         effectList[0].transform.DOScaleX(0, 0.1f);
-        effectList[0].transform.DOScaleX(0, 0.1f);
-        effectList[0].transform.DOScaleX(0, 0.1f);
+        effectList[0].transform.DOScaleY(0, 0.1f);
+        effectList[0].transform.DOScaleZ(0, 0.1f);
     }
 
     /// <summary>
@@ -700,8 +700,8 @@ public class Ball : MonoBehaviour
             return;
         }
         effectList[0].transform.DOScaleX(lzEffScale.x, 0.1f);
-        effectList[0].transform.DOScaleX(lzEffScale.y, 0.1f);
-        effectList[0].transform.DOScaleX(lzEffScale.z, 0.1f);
+        effectList[0].transform.DOScaleY(lzEffScale.y, 0.1f);
+        effectList[0].transform.DOScaleZ(lzEffScale.z, 0.1f);
     }
 
     public void on_test()

@@ -111,10 +111,14 @@ public class ColliderLayer : MonoBehaviour {
 				gct = GroundCollType.normail;
 			}else if(gol.tag == gstr_GroundCollTag[1]){
 				gct = GroundCollType.untouch;
-			}else if(gol.tag == gstr_GroundCollTag[1]){
+			}else if(gol.tag == gstr_GroundCollTag[2]){
 				gct = GroundCollType.avoid;
+			}else if(gol.tag == gstr_GroundCollTag[3]){
+				gct = GroundCollType.hit;
 			}else if(gol.tag == gstr_GroundCollTag[4]){
 				gct = GroundCollType.supper;
+			}else if(gol.tag == gstr_GroundCollTag[5]){
+				gct = GroundCollType.slow;
 			}
 			
 			// Coins are never copied; every segment's coin child is hidden.

@@ -50,13 +50,13 @@ public class Data : MonoBehaviour
     {
         string skin = PlayerPrefs.GetString(skinDataFlag);
         // An empty stored value means nothing was saved yet, so a fresh string is built and stored
-        // once.
+        // once. A string saved when there were fewer balls is padded with locked ones.
         if (skin == string.Empty)
         {
             skin = InitSkinData();
             PlayerPrefs.SetString(skinDataFlag, skin);
         }
-        return skin;
+        return skin.PadRight(ballTotal, '0');
     }
 
     public static bool GetSkinData(int index)
@@ -65,8 +65,8 @@ public class Data : MonoBehaviour
 
         String ele = string.Empty;
 
-        // Each char of the skin string is one ball, "1" meaning unlocked. An index at or past the
-        // string length throws, so the string must be at least ballTotal long.
+        // Each char of the skin string is one ball, "1" meaning unlocked. GetSkinData makes the
+        // string at least ballTotal long; an index at or past its length throws.
         ele = skinStr.Substring(index, 1);
 
         return ele.Equals("1");

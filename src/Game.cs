@@ -77,6 +77,7 @@ public class Game : MonoBehaviour {
 	Tweener gmOverT22;
 	Tweener gmOverT23;
 	Tweener gmOverT24;
+	Tweener gmOverRevive;
 
 	Vector3 gmOverPos1;
 	Vector3 gmOverPos2;
@@ -218,6 +219,8 @@ public class Game : MonoBehaviour {
 
 	public void resumeBackground()
 	{
+		if (!isBGSoundOpen)
+			return;
 		m_AudioBackground.clip = soundScenesList [curSoundScenesIndex];
 		m_AudioBackground.volume = 0.5f;
 		m_AudioBackground.Play ();
@@ -225,8 +228,10 @@ public class Game : MonoBehaviour {
 
 	public void playBackgroundSuper()
 	{
-		// Swaps the scene track for the super clip. resumeBackground brings the stored scene track
-		// back.
+		// Swaps the scene track for the super clip while background music is on, as playBackground
+		// does. resumeBackground brings the stored scene track back.
+		if (!isBGSoundOpen)
+			return;
 		m_AudioBackground.clip = acSuper;
 		// AudioSource clamps volume to the 0–1 range, so this plays at full volume.
 		m_AudioBackground.volume = 2f;
@@ -594,10 +599,12 @@ public class Game : MonoBehaviour {
 				info2.SetActive (true);
 			}
 		}
-		// Snaps the revive button to 0.7, then pulses it forever between that size and 1.1.
+		// Snaps the revive button to 0.7, then pulses it forever between that size and 1.1. The pulse
+		// of an earlier game over is paused first, so only one runs.
 		GameObject yes = LoseUI.transform.Find("btnRevive").gameObject;
+		DOTween.Pause (gmOverRevive);
 		yes.transform.DOScale(new Vector3(0.7f,0.7f,0.7f), 0.01f);
-		yes.transform.DOScale(new Vector3(1.1f,1.1f,1.1f), 0.5f).SetLoops(-1,LoopType.Yoyo);
+		gmOverRevive = yes.transform.DOScale(new Vector3(1.1f,1.1f,1.1f), 0.5f).SetLoops(-1,LoopType.Yoyo);
 	}
 
 	private void initGxEffect () {
@@ -622,8 +629,8 @@ public class Game : MonoBehaviour {
 	/// </summary>
 	private void GxEffct(int index, GameObject gm, Vector3 vv, float dt)
 	{
-		// The chain stores the new tweens in this local array. The gmOverT fields are only read
-		// into it, never written.
+		// The chain stores the new tweens in this local array. Only the endless pulse is written
+		// back (gmOverT14, gmOverT24), so that the next drop-in pauses the earlier one first.
 		Tweener[] tt = new Tweener[4];
 		if (index == 1) {
 			tt [0] = gmOverT11;
@@ -636,6 +643,7 @@ public class Game : MonoBehaviour {
 			tt [2] = gmOverT23;
 			tt [3] = gmOverT24;
 		}
+		DOTween.Pause (tt [3]);
 		tt [0] = gm.transform.DOMove (new Vector3 (vv.x, vv.y, vv.z), 0.5f + dt);
 		tt [0].onComplete = delegate() {
 
@@ -645,6 +653,11 @@ public class Game : MonoBehaviour {
 				tt [2].onComplete = delegate() {
 					// Ends in an endless yoyo pulse between scales 1 and 1.1.
 					tt [3] = gm.transform.DOScale (new Vector3 (1.1f, 1.1f, 1.1f), 0.5f).SetLoops (-1, LoopType.Yoyo);
+					if (index == 1) {
+						gmOverT14 = tt [3];
+					} else {
+						gmOverT24 = tt [3];
+					}
 				};
 			};
 		};

@@ -74,7 +74,7 @@ public class GetDeviceInfo : MonoBehaviour
         Text.text += "显卡供应商: " + SystemInfo.graphicsDeviceVendor;
         Text.text += "\n";
         //显卡供应商ID
-        Text.text += "显卡供应商ID: " + SystemInfo.graphicsDeviceID.ToString();
+        Text.text += "显卡供应商ID: " + SystemInfo.graphicsDeviceVendorID.ToString();
         Text.text += "\n";
         //显卡版本号
         Text.text += "显卡版本号: " + SystemInfo.graphicsDeviceVersion;
@@ -86,7 +86,7 @@ public class GetDeviceInfo : MonoBehaviour
         Text.text += "显卡是否支持多线程渲染: " + SystemInfo.graphicsMultiThreaded.ToString();
         Text.text += "\n";
         //支持的沉浸目标数量
-        Text.text += "支持的沉浸目标数量: " + SystemInfo.supportsImageEffects.ToString();
+        Text.text += "支持的沉浸目标数量: " + SystemInfo.supportedRenderTargetCount.ToString();
         Text.text += "\n";
         //系统内存大小
         Text.text += "系统内存大小(单位:MB): " + SystemInfo.systemMemorySize.ToString();

@@ -85,11 +85,13 @@ public class UICanvas : MonoBehaviour
         go.SetActive(false);
 
 
-        if (oldSkinItemIndex != -1)
+        // The highlighted item shrinks back and is forgotten, so tapping it again reopens the panel.
+        if (curSkinItemIndex != -1)
         {
-            GameObject oldIndex1 = skinUI.transform.Find("Scroll View/Viewport/Content/item" + oldSkinItemIndex).gameObject;
+            GameObject oldIndex1 = skinUI.transform.Find("Scroll View/Viewport/Content/item" + curSkinItemIndex).gameObject;
             // A very short duration makes the reset look almost instant when the panel is closed.
             oldIndex1.transform.DOScale(1f, 0.01f);
+            curSkinItemIndex = -1;
         }
 
 

@@ -223,6 +223,7 @@ public class JobTests
 		Scene s = Play.Start();
 		PlayerPrefs.SetString(Game.mode1Score_flag, "300");
 		PlayerPrefs.SetString(Game.mode2Score_flag, "100");
+		PlayerPrefs.SetString(Data.skinDataFlag, "1000"); // saved when there were four skins
 		Assert.True(s.Click("MainUI/btnSkin"));
 		for (int i = 0; i < 7; i++)
 		{
@@ -243,6 +244,13 @@ public class JobTests
 		Assert.False(s.Ui("SkinUI/GameObject/Button").activeSelf);
 		Assert.True(s.Click("SkinUI/btnBack"));
 		Assert.True(s.Ui("MainUI").activeSelf && !s.Ui("SkinUI").activeSelf);
+		// Reopened, the last item picked is back to size and picking it again shows it.
+		Engine.Frames(20);
+		Assert.True(s.Click("MainUI/btnSkin"));
+		Engine.Frames(2);
+		Assert.Equal(1f, s.Ui("SkinUI/Scroll View/Viewport/Content/item5").transform.localScale.x);
+		Assert.True(s.Click("SkinUI/Scroll View/Viewport/Content/item5"));
+		Assert.True(s.Ui("SkinUI/GameObject").activeSelf);
 	}
 
 	[Fact]
@@ -277,6 +285,17 @@ public class JobTests
 		foreach (var a in sources)
 			Assert.False(a.isPlaying);
 		Assert.True(s.Click("LoseUI/btnHome"));
+		// Super mode's music and the scene music after it stay off too.
+		s.Click("MainUI/btnMode2");
+		Ball.energyNum = s.ball.energyMax - 1;
+		s.Ring(0).Tag("ground_collAvoid");
+		foreach (GameObject seg in s.Ring(0).lstGround)
+			seg.transform.Find("GameObject").gameObject.SetActive(true);
+		Assert.True(Play.Until(() => s.group.sceneState == ColliderGroup.SceneState.SuperTime, 300));
+		Assert.True(Play.Until(() => s.group.sceneState == ColliderGroup.SceneState.Switch, 1000));
+		Assert.False(Play.Field<AudioSource>(s.game, "m_AudioBackground").isPlaying);
+		s.Click("PlayUI/btnStop");
+		s.Click("StopUI/btnHome");
 		s.Click("MainUI/btnSetting");
 		Assert.True(s.Click("SettingUI/Image/btnOpen"));
 		Assert.True(Game.isSoundOpen && s.Ui("SettingUI/Image/btnClose").activeSelf);

@@ -158,6 +158,18 @@ namespace DG.Tweening
 				a => t.localScale = new Vector3(a[0], t.localScale.y, t.localScale.z));
 		}
 
+		public static Tweener DOScaleY(this Transform t, float endValue, float duration)
+		{
+			return DOTween.To(t, new[] { t.localScale.y }, new[] { endValue }, duration,
+				a => t.localScale = new Vector3(t.localScale.x, a[0], t.localScale.z));
+		}
+
+		public static Tweener DOScaleZ(this Transform t, float endValue, float duration)
+		{
+			return DOTween.To(t, new[] { t.localScale.z }, new[] { endValue }, duration,
+				a => t.localScale = new Vector3(t.localScale.x, t.localScale.y, a[0]));
+		}
+
 		public static Tweener DOMove(this Transform t, Vector3 endValue, float duration)
 		{
 			return DOTween.To(t, A(t.position), A(endValue), duration, a => t.position = V(a));

@@ -116,12 +116,13 @@ namespace UnityEngine
 		public static int graphicsMemorySize { get { return 0; } }
 		public static CopyTextureSupport copyTextureSupport { get { return CopyTextureSupport.None; } }
 		public static int graphicsDeviceID { get { return 0; } }
+		public static int graphicsDeviceVendorID { get { return 0; } }
 		public static string graphicsDeviceName { get { return "none"; } }
 		public static GraphicsDeviceType graphicsDeviceType { get { return GraphicsDeviceType.Null; } }
 		public static string graphicsDeviceVendor { get { return "none"; } }
 		public static string graphicsDeviceVersion { get { return "none"; } }
 		public static bool graphicsMultiThreaded { get { return false; } }
-		public static bool supportsImageEffects { get { return false; } }
+		public static int supportedRenderTargetCount { get { return 0; } }
 	}
 
 	public class WWWForm
