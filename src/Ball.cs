@@ -234,7 +234,7 @@ public class Ball : MonoBehaviour
         // this short move the ball starts its first fall.
         Tweener tweener = transform.gameObject.transform.DOLocalMoveY(myDistanceY, 0.1f).SetRelative().OnComplete(move_down); ;
 
-        Game.GetInstance().setLishtIndex(0);
+        Game.GetInstance().setLightIndex(0);
     }
 
     public void move_up()
@@ -426,7 +426,7 @@ public class Ball : MonoBehaviour
     /// </summary>
     public void switchEffect()
     {
-        Game.GetInstance().setLishtIndex(0);
+        Game.GetInstance().setLightIndex(0);
         Game.GetInstance().resumeBackground();
         DOTween.Pause(tweenerRotEff);
 
@@ -498,7 +498,7 @@ public class Ball : MonoBehaviour
     private void DoMoveDownEff()
     {
         //colcorr change
-        Game.GetInstance().setLishtIndex(1);
+        Game.GetInstance().setLightIndex(1);
 
         effSupperYellow.SetActive(true);
         Game.GetInstance().playBackgroundSuper();

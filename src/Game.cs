@@ -141,9 +141,9 @@ public class Game : MonoBehaviour {
 		Time.timeScale = oldTimeScale;
 		setAllUI (false);
 		MainUI.gameObject.SetActive (true);
-		GameObject yes = MainUI.transform.Find("title").gameObject;
+		GameObject title = MainUI.transform.Find("title").gameObject;
 		// The title keeps pulsing between its scale and 1.1 with no end.
-		yes.transform.DOScale(new Vector3(1.1f,1.1f,1.1f), 1f).SetLoops(-1,LoopType.Yoyo);
+		title.transform.DOScale(new Vector3(1.1f,1.1f,1.1f), 1f).SetLoops(-1,LoopType.Yoyo);
 	}
 
 	/// <summary>
@@ -153,9 +153,8 @@ public class Game : MonoBehaviour {
 	public static string GetModeScore(string key) {
 		string val = PlayerPrefs.GetString (key);
 		if (val == string.Empty) {
-			string _val = "0";
-			PlayerPrefs.SetString (key, _val);
-			val = _val;
+			val = "0";
+			PlayerPrefs.SetString (key, val);
 		}
 		return val;
 	}
@@ -333,14 +332,14 @@ public class Game : MonoBehaviour {
 			LoseUI.transform.Find ("Image/title2").gameObject.SetActive (false);
 
 			string curScore = ColliderGroup.GetInstance ().layerScore.ToString ();
-			string Hight = GetModeScore (mode1Score_flag);
+			string best = GetModeScore (mode1Score_flag);
 
 			txtScore.GetComponent<Text> ().text = "" + curScore;
-			txtMax.GetComponent<Text> ().text = "" + Hight;
+			txtMax.GetComponent<Text> ().text = "" + best;
 
 			// Both strings must hold integers, or int.Parse throws. GetModeScore turns an empty
 			// key into "0". Only a strictly higher score counts, so equalling the best is a loss.
-			if (int.Parse (curScore) > int.Parse (Hight)) {
+			if (int.Parse (curScore) > int.Parse (best)) {
 				isBreakRecord = true;
 				ColliderGroup.GetInstance().PlayerWin();
 			}
@@ -353,12 +352,12 @@ public class Game : MonoBehaviour {
 			LoseUI.transform.Find ("Image/title2").gameObject.SetActive (true);
 
 			string curScore = ColliderGroup.GetInstance ().layerScore.ToString ();
-			string Hight = GetModeScore (mode2Score_flag);
+			string best = GetModeScore (mode2Score_flag);
 
 			txtScore.GetComponent<Text> ().text = "" + curScore;
-			txtMax.GetComponent<Text> ().text = "" + Hight;
+			txtMax.GetComponent<Text> ().text = "" + best;
 
-			if (int.Parse (curScore) > int.Parse (Hight)) {
+			if (int.Parse (curScore) > int.Parse (best)) {
 				isBreakRecord = true;
 				ColliderGroup.GetInstance().PlayerWin();
 			}
@@ -565,8 +564,8 @@ public class Game : MonoBehaviour {
 
 				// The second block starts 0.3 s later, so its move lasts 0.8 s against 0.5 s for
 				// the first.
-				GxEffct (1, gx1, gmOverPos1, 0f);
-				GxEffct (2, gx2, gmOverPos2, 0.3f);
+				GxEffect (1, gx1, gmOverPos1, 0f);
+				GxEffect (2, gx2, gmOverPos2, 0.3f);
 
 			} else {
 				info2.SetActive (true);
@@ -592,8 +591,8 @@ public class Game : MonoBehaviour {
 					txtMax.transform.DOScale (new Vector3 (1, 1, 1), 0.5f);
 				};
 
-				GxEffct (1, gx1, gmOverPos1, 0f);
-				GxEffct (2, gx2, gmOverPos2, 0.3f);
+				GxEffect (1, gx1, gmOverPos1, 0f);
+				GxEffect (2, gx2, gmOverPos2, 0.3f);
 
 			} else {
 				info2.SetActive (true);
@@ -601,10 +600,10 @@ public class Game : MonoBehaviour {
 		}
 		// Snaps the revive button to 0.7, then pulses it forever between that size and 1.1. The pulse
 		// of an earlier game over is paused first, so only one runs.
-		GameObject yes = LoseUI.transform.Find("btnRevive").gameObject;
+		GameObject btnRevive = LoseUI.transform.Find("btnRevive").gameObject;
 		DOTween.Pause (gmOverRevive);
-		yes.transform.DOScale(new Vector3(0.7f,0.7f,0.7f), 0.01f);
-		gmOverRevive = yes.transform.DOScale(new Vector3(1.1f,1.1f,1.1f), 0.5f).SetLoops(-1,LoopType.Yoyo);
+		btnRevive.transform.DOScale(new Vector3(0.7f,0.7f,0.7f), 0.01f);
+		gmOverRevive = btnRevive.transform.DOScale(new Vector3(1.1f,1.1f,1.1f), 0.5f).SetLoops(-1,LoopType.Yoyo);
 	}
 
 	private void initGxEffect () {
@@ -612,7 +611,7 @@ public class Game : MonoBehaviour {
 		GameObject gx1 = LoseUI.transform.Find ("Image/gx1").gameObject;
 		GameObject gx2 = LoseUI.transform.Find ("Image/gx2").gameObject;
 		// Moves each block 100 units above its captured position and shows it only once there.
-		// GxEffct then moves it back down to that position, which creates the drop-in.
+		// GxEffect then moves it back down to that position, which creates the drop-in.
 		gx1.transform.DOMove(new Vector3(gmOverPos1.x,gmOverPos1.y+100,gmOverPos1.z), 0.01f).onComplete = delegate() {
 			gx1.SetActive(true);
 		};
@@ -627,36 +626,36 @@ public class Game : MonoBehaviour {
 	/// <summary>
 	/// 胜利 or 成功 出来的方块，弹跳效果
 	/// </summary>
-	private void GxEffct(int index, GameObject gm, Vector3 vv, float dt)
+	private void GxEffect(int index, GameObject gm, Vector3 restPos, float delay)
 	{
 		// The chain stores the new tweens in this local array. Only the endless pulse is written
 		// back (gmOverT14, gmOverT24), so that the next drop-in pauses the earlier one first.
-		Tweener[] tt = new Tweener[4];
+		Tweener[] tweens = new Tweener[4];
 		if (index == 1) {
-			tt [0] = gmOverT11;
-			tt [1] = gmOverT12;
-			tt [2] = gmOverT13;
-			tt [3] = gmOverT14;
+			tweens [0] = gmOverT11;
+			tweens [1] = gmOverT12;
+			tweens [2] = gmOverT13;
+			tweens [3] = gmOverT14;
 		} else {
-			tt [0] = gmOverT21;
-			tt [1] = gmOverT22;
-			tt [2] = gmOverT23;
-			tt [3] = gmOverT24;
+			tweens [0] = gmOverT21;
+			tweens [1] = gmOverT22;
+			tweens [2] = gmOverT23;
+			tweens [3] = gmOverT24;
 		}
-		DOTween.Pause (tt [3]);
-		tt [0] = gm.transform.DOMove (new Vector3 (vv.x, vv.y, vv.z), 0.5f + dt);
-		tt [0].onComplete = delegate() {
+		DOTween.Pause (tweens [3]);
+		tweens [0] = gm.transform.DOMove (restPos, 0.5f + delay);
+		tweens [0].onComplete = delegate() {
 
-			tt [1] = gm.transform.DOScale (new Vector3 (1.5f, 1.5f, 1.5f), 0.3f);
-			tt [1].onComplete = delegate() {
-				tt [2] = gm.transform.DOScale (new Vector3 (1, 1, 1), 0.3f);
-				tt [2].onComplete = delegate() {
+			tweens [1] = gm.transform.DOScale (new Vector3 (1.5f, 1.5f, 1.5f), 0.3f);
+			tweens [1].onComplete = delegate() {
+				tweens [2] = gm.transform.DOScale (new Vector3 (1, 1, 1), 0.3f);
+				tweens [2].onComplete = delegate() {
 					// Ends in an endless yoyo pulse between scales 1 and 1.1.
-					tt [3] = gm.transform.DOScale (new Vector3 (1.1f, 1.1f, 1.1f), 0.5f).SetLoops (-1, LoopType.Yoyo);
+					tweens [3] = gm.transform.DOScale (new Vector3 (1.1f, 1.1f, 1.1f), 0.5f).SetLoops (-1, LoopType.Yoyo);
 					if (index == 1) {
-						gmOverT14 = tt [3];
+						gmOverT14 = tweens [3];
 					} else {
-						gmOverT24 = tt [3];
+						gmOverT24 = tweens [3];
 					}
 				};
 			};
@@ -890,7 +889,7 @@ public class Game : MonoBehaviour {
 
 	}
 
-	public void setLishtIndex(int index)
+	public void setLightIndex(int index)
 	{
 		if (index < lightList.Count) {
 			// The light rotates to the stored Euler angles over one second. Indexes past the end
