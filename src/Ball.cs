@@ -171,7 +171,7 @@ public class Ball : MonoBehaviour
             // A new landing effect is spawned 2 units below the ball, and only while the pool is
             // still under psEffectNum; after that the existing ones are replayed in turn.
             Vector3 pos = new Vector3(transform.position.x, transform.position.y - 2f, transform.position.z);
-            ParticleSystem particleSystem = Instantiate(psEffect, pos, psEffect.transform.rotation) as ParticleSystem;
+            ParticleSystem particleSystem = Instantiate(psEffect, pos, psEffect.transform.rotation);
             effectList.Add(particleSystem);
         }
 
@@ -232,7 +232,7 @@ public class Ball : MonoBehaviour
 
         // SetRelative moves the ball by the distance to ballUp, so it ends at ballUp's height. After
         // this short move the ball starts its first fall.
-        Tweener tweener = transform.gameObject.transform.DOLocalMoveY(myDistanceY, 0.1f).SetRelative().OnComplete(move_down); ;
+        transform.DOLocalMoveY(myDistanceY, 0.1f).SetRelative().OnComplete(move_down);
 
         Game.GetInstance().setLightIndex(0);
     }
@@ -250,7 +250,7 @@ public class Ball : MonoBehaviour
         // SetRelative makes the move cover the gap to ballUp from the current position, so every
         // rise ends at ballUp's height. Its duration is time, which tmp_switchEffect and
         // switchEffect reset to initSpeed.
-        tweenerUp = transform.gameObject.transform.DOLocalMoveY(myDistanceY, time).SetEase(Ease.OutCubic).SetRelative();
+        tweenerUp = transform.DOLocalMoveY(myDistanceY, time).SetEase(Ease.OutCubic).SetRelative();
         tweenerUp.OnComplete(end_move_up);
     }
 
@@ -267,7 +267,7 @@ public class Ball : MonoBehaviour
 
         // This tween and the rise started by move_up both drive local Y, and they run at the same
         // time.
-        var tweener = transform.DOLocalMoveY(2f, 0.1f);
+        transform.DOLocalMoveY(2f, 0.1f);
 
 
         if (Game.isSoundOpen)
@@ -286,7 +286,7 @@ public class Ball : MonoBehaviour
             var tweener1 = transform.DOScale(new Vector3(0.8f * initScale.x, 1.3f * initScale.y, 1.0f * initScale.z), 0.3f);
             tweener1.onComplete = () =>
              {
-                 var tweener2 = transform.DOScale(new Vector3(1f * initScale.x, 1f * initScale.y, 1.0f * initScale.z), 0.1f);
+                 transform.DOScale(new Vector3(1f * initScale.x, 1f * initScale.y, 1.0f * initScale.z), 0.1f);
              };
         };
         AppendEffect();
@@ -299,7 +299,7 @@ public class Ball : MonoBehaviour
         float myDistanceY = ballDown.transform.localPosition.y - transform.localPosition.y;
 
         //效果：加速下降
-        tweenerDown = transform.gameObject.transform.DOLocalMoveY(myDistanceY, time).SetEase(Ease.InCubic).SetRelative();
+        tweenerDown = transform.DOLocalMoveY(myDistanceY, time).SetEase(Ease.InCubic).SetRelative();
         tweenerDown.OnComplete(end_move_down);
     }
 
@@ -330,8 +330,7 @@ public class Ball : MonoBehaviour
         Color oldColor = ballSprite.GetComponent<SpriteRenderer>().color;
         ballSprite.GetComponent<SpriteRenderer>().DOColor(new Color(oldColor.r, oldColor.g, oldColor.b, 1), 1);
 
-        var ballScale = new Vector3(initBallScale.x, initBallScale.y, initBallScale.z);
-        ballSprite.transform.DOScale(ballScale, 0.1f);
+        ballSprite.transform.DOScale(initBallScale, 0.1f);
     }
 
     /// <summary>
@@ -371,10 +370,8 @@ public class Ball : MonoBehaviour
         DOTween.Pause(tweenerRotEff);
         tweenerRotEff = ballSprite.transform.DORotate(new Vector3(0f, 0f, 0f), 0.1f);
 
-        var ballScale = new Vector3(initBallScale.x, initBallScale.y, initBallScale.z);
-        ballSprite.transform.DOScale(ballScale, 0.1f);
+        ballSprite.transform.DOScale(initBallScale, 0.1f);
 
-        Color oldColor1 = ballSprite.GetComponent<SpriteRenderer>().color;
         time = initSpeed;
 
         // With fire, the ball first stays solid for tmTime, then flickers for tmTime2 before
@@ -432,10 +429,8 @@ public class Ball : MonoBehaviour
 
         tweenerRotEff = ballSprite.transform.DORotate(new Vector3(0f, 0f, 0f), 0.1f);
 
-        var ballScale = new Vector3(initBallScale.x, initBallScale.y, initBallScale.z);
-        ballSprite.transform.DOScale(ballScale, 0.1f);
+        ballSprite.transform.DOScale(initBallScale, 0.1f);
 
-        Color oldColor1 = ballSprite.GetComponent<SpriteRenderer>().color;
 
         time = initSpeed;
 
@@ -491,7 +486,7 @@ public class Ball : MonoBehaviour
 
         // The super entry jumps 40 units up over 0.5 s while the sprite doubles in size and turns
         // 180 degrees.
-        tweenerUpEff = transform.gameObject.transform.DOLocalMoveY(40f, 0.5f).SetEase(Ease.OutCubic).SetRelative();
+        tweenerUpEff = transform.DOLocalMoveY(40f, 0.5f).SetEase(Ease.OutCubic).SetRelative();
         tweenerUpEff.OnComplete(DoMoveDownEff);
     }
 
@@ -510,7 +505,7 @@ public class Ball : MonoBehaviour
         tweenerRotEff = ballSprite.transform.DOLocalRotate(new Vector3(0f, 0f, -420f), 0.1f).SetLoops(-1, LoopType.Incremental);
 
         // The fall aims 10 units below ballDown.
-        tweenerDownEff = transform.gameObject.transform.DOLocalMoveY(myDistanceY - 10, 0.4f).SetEase(Ease.InCubic).SetRelative();
+        tweenerDownEff = transform.DOLocalMoveY(myDistanceY - 10, 0.4f).SetEase(Ease.InCubic).SetRelative();
         tweenerDownEff.onComplete = () =>
         {
             // Only after the fall ends is the pre-super flag cleared and the process bar effect
@@ -555,8 +550,6 @@ public class Ball : MonoBehaviour
 
         // The rest handles platform contacts. Contacts are ignored while the ball is rising, and
         // while a landing is still waiting for Update.
-        float lzY = transform.localPosition.y + other.gameObject.transform.parent.localPosition.y;
-
         if (other.gameObject.tag == "ground_collNormal" || other.gameObject.tag == "ground_collUntouch" || other.gameObject.tag == "ground_collSupper" || other.gameObject.tag == "ground_collSlow")
         {
              
