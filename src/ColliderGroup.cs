@@ -95,8 +95,7 @@ public class ColliderGroup : MonoBehaviour {
 		}
 
 		if(effectLayerList.Count < effGroupNum){
-			GameObject gol = null;
-			gol = (GameObject) Instantiate(preColliderLayer, new Vector3(0,0,0), preColliderLayer.transform.rotation);
+			GameObject gol = Instantiate(preColliderLayer, new Vector3(0,0,0), preColliderLayer.transform.rotation);
 			effLink = gol.GetComponent<ColliderLayer>();
 			effectLayerList.Add(gol);
 			// The copy gets a fresh ground list, since a new instance starts with an empty
@@ -154,8 +153,6 @@ public class ColliderGroup : MonoBehaviour {
 	/// </summary>
 	public void Reset(){
 		InitAttrib();
-		Vector3 v = new Vector3(preColliderLayer.gameObject.transform.position.x,preColliderLayer.gameObject.transform.position.y,
-							preColliderLayer.gameObject.transform.position.z);
 		for(int i = 0;i < groupNum;i ++){
 			if(i == 0){
 				// Layer 0 mirrors the prefab layout with no random data, so the first layer under
@@ -186,8 +183,7 @@ public class ColliderGroup : MonoBehaviour {
 			// The prefab stays hidden; clones copy its inactive state, so each one is activated
 			// explicitly below.
 			preColliderLayer.gameObject.SetActive(false);
-			Vector3 v = new Vector3(preColliderLayer.gameObject.transform.position.x,preColliderLayer.gameObject.transform.position.y,
-								preColliderLayer.gameObject.transform.position.z);
+			Vector3 v = preColliderLayer.transform.position;
 			if(isCreate){
 				clearData();
 			}
@@ -195,7 +191,7 @@ public class ColliderGroup : MonoBehaviour {
 			for(int i = 0;i < groupNum;i ++){
 				GameObject gol = null;
 				if(isCreate){
-					gol = (GameObject) Instantiate(preColliderLayer, v, preColliderLayer.transform.rotation);
+					gol = Instantiate(preColliderLayer, v, preColliderLayer.transform.rotation);
 					collLayerList.Add(gol);
 
 					// The first pass only fills lstGround; layers after 0 are initialised again
@@ -230,15 +226,11 @@ public class ColliderGroup : MonoBehaviour {
 		// Clamps the index into 0..groupNum-1 so an out-of-range layerIndex cannot throw.
 		index = (index < 0) ? 0 : index;
 		index = (index < groupNum) ? index : groupNum - 1;
-		Vector3 v;
-		GameObject gol;
-		int tmp = (index > 0) ? (index - 1) : groupNum - 1;
-		gol = collLayerList[tmp].gameObject;
-		Vector3 v1 = gol.transform.position;
-		v = new Vector3(v1.x,v1.y,v1.z);
+		int prevIndex = (index > 0) ? (index - 1) : groupNum - 1;
+		Vector3 v1 = collLayerList[prevIndex].transform.position;
 
 		Vector3 v2 = collLayerList[index].transform.position;
-		collLayerList[index].transform.position = new Vector3(v2.x,v.y - groupHigh,v2.z);
+		collLayerList[index].transform.position = new Vector3(v2.x,v1.y - groupHigh,v2.z);
 	}
 
 	void Start(){
@@ -275,7 +267,7 @@ public class ColliderGroup : MonoBehaviour {
 				curSpeed = moveSpeed;
 			}
 			for(int i = 0;i < collLayerList.Count;i ++){
-				GameObject groups = collLayerList[i];
+				GameObject layer = collLayerList[i];
 				ColliderLayer cl = collLayerList[i].GetComponent<ColliderLayer>();
 				ColliderLayer.GroundCollState state = cl.groundCollState;
 				// A hit layer breaks whatever its height and ends the current pass streak.
@@ -283,7 +275,7 @@ public class ColliderGroup : MonoBehaviour {
 					operColliderLayer(cl);
 					layerSeries = 0;
 				}
-				else if(groups.transform.position.y > 0 && state == ColliderLayer.GroundCollState.STATE_USE){
+				else if(layer.transform.position.y > 0 && state == ColliderLayer.GroundCollState.STATE_USE){
 					operColliderLayer(cl);
 				}
 				else if(collLayerList[i].transform.position.y >= m_upPos.transform.position.y){
@@ -293,8 +285,8 @@ public class ColliderGroup : MonoBehaviour {
 				}
 
 				if(isCanMove) {
-					groups.transform.position = new Vector3(groups.transform.position.x,
-                                                                                                               groups.transform.position.y + curSpeed, groups.transform.position.z);
+					layer.transform.position = new Vector3(layer.transform.position.x,
+                                                                                                               layer.transform.position.y + curSpeed, layer.transform.position.z);
 					// Called once per layer, so the background moves groupNum times per frame.
 					bgImageMove(0.05f);
 
@@ -317,7 +309,7 @@ public class ColliderGroup : MonoBehaviour {
 	private void operColliderLayer(ColliderLayer cl){
 		// The state is read before it is overwritten, because it chooses the fall style: 0 for
 		// passed, 1 for hit.
-		ColliderLayer.GroundCollState state1  = cl.groundCollState;
+		ColliderLayer.GroundCollState oldState = cl.groundCollState;
 		cl.groundCollState = ColliderLayer.GroundCollState.STATE_WAIT;
 
 		countGameScore();
@@ -326,17 +318,17 @@ public class ColliderGroup : MonoBehaviour {
 			eff.copyAllData(cl,true);
 			eff.showAll(true);
 
-			int _type = (state1 == ColliderLayer.GroundCollState.STATE_USE) ? 0 : 1;
+			int fallType = (oldState == ColliderLayer.GroundCollState.STATE_USE) ? 0 : 1;
 
-			eff.FallAround(activeTime,_type);
+			eff.FallAround(activeTime,fallType);
 			
 
 			float tmpScaleX = eff.transform.localScale.x;
 
 			// Scaling to the current scale changes nothing visible; the tween only serves as an
 			// activeTime timer whose completion destroys the effect copy.
-			Tweener T = eff.transform.DOScaleX(tmpScaleX, activeTime);
-			T.onComplete = () => {
+			Tweener timer = eff.transform.DOScaleX(tmpScaleX, activeTime);
+			timer.onComplete = () => {
 				//动画运行完成所做区域
 				eff.RemoveSelf();
 				effectLayerList.Remove(eff.gameObject);
@@ -349,8 +341,6 @@ public class ColliderGroup : MonoBehaviour {
 	}
 	
 	public void countGameScore(){
-		Ball b = m_ball.GetComponent<Ball>();
-
 		//特殊场景消除
 		if(ColliderGroup.GetInstance().supperSeries <= 0){
 			layerSeries++;
