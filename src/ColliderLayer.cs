@@ -236,40 +236,40 @@ public class ColliderLayer : MonoBehaviour {
 		}
 		
 		// With num 500, about half of the layers that reach this point get one bonus segment.
-		float randTmp = UnityEngine.Random.Range(0,1000);
-		if(randTmp < num){
+		float roll = UnityEngine.Random.Range(0,1000);
+		if(roll < num){
 			return;
 		}
 	
 		int normalNumIndex = UnityEngine.Random.Range(0,NormailQuenes.Count);
-		int voidGroundIndex = NormailQuenes[normalNumIndex];
+		int groundIndex = NormailQuenes[normalNumIndex];
 		// Range with an exclusive upper bound of 0 returns 0, so when one percentage is 0 the
 		// other type wins ties or loses them; with slow at 0 the result is 0 > 0, false, which
 		// still picks slow.
-		int pNum = UnityEngine.Random.Range(0,supperPercentNum);
-		int tNum = UnityEngine.Random.Range(0,slowPercentNum);
-		if(pNum > tNum){
-			SetGroundType(lstGround[voidGroundIndex],GroundCollType.supper);
+		int supperRoll = UnityEngine.Random.Range(0,supperPercentNum);
+		int slowRoll = UnityEngine.Random.Range(0,slowPercentNum);
+		if(supperRoll > slowRoll){
+			SetGroundType(lstGround[groundIndex],GroundCollType.supper);
 		}else{
-			SetGroundType(lstGround[voidGroundIndex],GroundCollType.slow);
+			SetGroundType(lstGround[groundIndex],GroundCollType.slow);
 		}
 	}
 	
 	/// <summary>
 	/// Walks the ring once: runs of holes, each MinVoidBlockNum..MaxVoidBlockNum-1 long, separated
-	/// by MinVoidDistanceNum..MaxVoidDistanceNum-1 solid segments, with tmp hole runs in all. After
+	/// by MinVoidDistanceNum..MaxVoidDistanceNum-1 solid segments, with voidAreaNum hole runs in all. After
 	/// the last run the remaining segments stay solid. Solid indices go to NormailQuenes.
 	/// </summary>
 	private void CreateRandGround_Void(){
-		int normail_STATE = 0;
-		int void_STATE = 1;
-		int normail2_STATE = 2;
+		int voidBlock_STATE = 0;
+		int voidDistance_STATE = 1;
+		int normalRest_STATE = 2;
 		
-		int curState = normail_STATE;
+		int curState = voidBlock_STATE;
 		int curCountIndex = 0;
 		
 		// Unity's integer Range leaves out the maximum, so 1..3 gives 1 or 2 hole runs.
-		int tmp = UnityEngine.Random.Range(this.MinVoidAreakNum,this.MaxVoidAreakNum) ;
+		int voidAreaNum = UnityEngine.Random.Range(this.MinVoidAreakNum,this.MaxVoidAreakNum) ;
 		
 		int curBlockCount = 0;
 		int randInterval = 0;
@@ -284,7 +284,7 @@ public class ColliderLayer : MonoBehaviour {
 		
 		for(int i = 0;i < iGround_MaxLen;i ++){
 			gm = lstGround[i];
-			if(curState == normail_STATE){
+			if(curState == voidBlock_STATE){
 				if(curBlockCount == 0){
 					randInterval = UnityEngine.Random.Range(this.MinVoidBlockNum,this.MaxVoidBlockNum) ;
 				}
@@ -295,25 +295,25 @@ public class ColliderLayer : MonoBehaviour {
 				VoidQuenes.Add(i);
 				if(curBlockCount == randInterval){
 						curCountIndex ++;
-						if(curCountIndex == tmp){
-								curState = normail2_STATE  ;
+						if(curCountIndex == voidAreaNum){
+								curState = normalRest_STATE  ;
 						}else{
-							curState = void_STATE  ;
+							curState = voidDistance_STATE  ;
 							curBlockCount = 0;
 							totalCount = 0;
 						}
 				}
-			}else if(curState == void_STATE){
+			}else if(curState == voidDistance_STATE){
 				if(totalCount == 0){
 					randDistance =  UnityEngine.Random.Range(this.MinVoidDistanceNum,this.MaxVoidDistanceNum);
 				}
 				totalCount ++;
 				NormailQuenes.Add(i);
 				if(totalCount == randDistance){
-					curState = normail_STATE  ;
+					curState = voidBlock_STATE  ;
 					curBlockCount = 0;
 				}
-			}else if(curState == normail2_STATE){
+			}else if(curState == normalRest_STATE){
 				NormailQuenes.Add(i);
 			}
 		}
@@ -431,32 +431,32 @@ public class ColliderLayer : MonoBehaviour {
 		List<int> tempArr = new List<int>();
 			
 		bool isDone = false;
-		int tmpNum = 0;
+		int pickedNum = 0;
 		// Picks distinct solid segments and removes them from NormailQuenes, so a later bonus roll
 		// cannot land on a blocking segment.
 		while(!isDone){
 			int normalNumIndex = UnityEngine.Random.Range(0,NormailQuenes.Count);
-			int voidGroundIndex = NormailQuenes[normalNumIndex];
+			int groundIndex = NormailQuenes[normalNumIndex];
 			
-			bool isSame = false;
+			bool isNew = false;
 			if(tempArr.Count <= 0){
-				isSame = true;
+				isNew = true;
 			}else{
-				bool tmpb = false;
+				bool isFound = false;
 				for(int i = 0;i < tempArr.Count;i ++){
-						if(tempArr[i] == voidGroundIndex){
-								tmpb = true;
+						if(tempArr[i] == groundIndex){
+								isFound = true;
 								break;
 						}
 				}
-				isSame = !tmpb;
+				isNew = !isFound;
 			}
 				
-			if(isSame == true){
-				tempArr.Add(voidGroundIndex);
-				NormailQuenes.Remove(voidGroundIndex);
-					tmpNum ++;
-					if(tmpNum == num){
+			if(isNew == true){
+				tempArr.Add(groundIndex);
+				NormailQuenes.Remove(groundIndex);
+					pickedNum ++;
+					if(pickedNum == num){
 							isDone = true;
 					}
 			}
@@ -465,11 +465,11 @@ public class ColliderLayer : MonoBehaviour {
 			
 		GameObject gm = null;
 		for(int i = 0;i < num;i ++){
-			int voidGroundIndex = tempArr[i];
-			gm = lstGround[voidGroundIndex];
+			int groundIndex = tempArr[i];
+			gm = lstGround[groundIndex];
 				
 			SetGroundType(gm,GroundCollType.untouch);
-			UntouchQuenes.Add(voidGroundIndex);
+			UntouchQuenes.Add(groundIndex);
 		}
 		
 	}
