@@ -7,25 +7,25 @@ using DG.Tweening;
 public class Coin : MonoBehaviour
 {
 	void Start () {
-        action1();
+        scaleUp();
     }
 
-    private void action1()
+    private void scaleUp()
     {
         // Rotating to the fixed zero angle serves only as a one-second timer that hands off to the
         // next phase.
         var tweener = transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 1f);
         var scaleValue = 1;
         transform.DOScale(new Vector3(scaleValue, scaleValue, scaleValue), 1).SetEase(Ease.InCubic);
-        tweener.OnComplete(action2);
+        tweener.OnComplete(scaleDown);
     }
 
-    private void action2()
+    private void scaleDown()
     {
         var tweener = transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 1f);
         var scaleValue = 0.5f;
         transform.DOScale(new Vector3(scaleValue, scaleValue, scaleValue), 1).SetEase(Ease.OutSine);
-        tweener.OnComplete(action1);
+        tweener.OnComplete(scaleUp);
     }
 
     void Update () {

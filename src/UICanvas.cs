@@ -38,26 +38,26 @@ public class UICanvas : MonoBehaviour
         bool unlockFlag = Data.GetSkinData(index);
         int curSelectedIndex = Data.GetSkinSelectedData();
 
-        GameObject go = skinUI.transform.Find("GameObject").gameObject;
-        go.SetActive(true);
-        GameObject go2 = skinUI.transform.Find("GameObject/Button").gameObject;
+        GameObject panel = skinUI.transform.Find("GameObject").gameObject;
+        panel.SetActive(true);
+        GameObject btnChange = skinUI.transform.Find("GameObject/Button").gameObject;
         // The change button shows only for an unlocked skin that is not already in use.
-        go2.SetActive(curSelectedIndex != index && unlockFlag); 
+        btnChange.SetActive(curSelectedIndex != index && unlockFlag); 
 
 
         // Scroll items must be named "item" followed by their index, matching the order of
         // strBallName and strBallInfo.
-        GameObject itemIndex = skinUI.transform.Find("Scroll View/Viewport/Content/item" + index).gameObject;
-        itemIndex.transform.DOScale(1.3f, 0.1f).SetEase(Ease.Linear);
+        GameObject item = skinUI.transform.Find("Scroll View/Viewport/Content/item" + index).gameObject;
+        item.transform.DOScale(1.3f, 0.1f).SetEase(Ease.Linear);
 
         string ballName = Data.GetInstance().strBallName[index];
         string ballInfo = Data.GetInstance().strBallInfo[index];
         // 皮肤名称
-        GameObject go3 = skinUI.transform.Find("GameObject/labName").gameObject;
-        go3.GetComponent<Text>().text = "" + ballName;
+        GameObject labName = skinUI.transform.Find("GameObject/labName").gameObject;
+        labName.GetComponent<Text>().text = "" + ballName;
         // 简介
-        GameObject go4 = skinUI.transform.Find("GameObject/labInfo").gameObject;
-        go4.GetComponent<Text>().text = "说明:" + ballInfo;
+        GameObject labInfo = skinUI.transform.Find("GameObject/labInfo").gameObject;
+        labInfo.GetComponent<Text>().text = "说明:" + ballInfo;
 
         // oldSkinItemIndex keeps the previously highlighted item so it can be shrunk back. It
         // stays -1 until a first item has been chosen.
@@ -68,8 +68,8 @@ public class UICanvas : MonoBehaviour
         // Only the previous item is shrunk to scale 1, while the new one grows to 1.3.
         if (oldSkinItemIndex != -1)
         {
-            GameObject oldIndex = skinUI.transform.Find("Scroll View/Viewport/Content/item" + oldSkinItemIndex).gameObject;
-            oldIndex.transform.DOScale(1f, 0.2f).SetEase(Ease.Linear);
+            GameObject oldItem = skinUI.transform.Find("Scroll View/Viewport/Content/item" + oldSkinItemIndex).gameObject;
+            oldItem.transform.DOScale(1f, 0.2f).SetEase(Ease.Linear);
         }
 
         curSkinItemIndex = index;
@@ -81,16 +81,16 @@ public class UICanvas : MonoBehaviour
     /// </summary>
     public void reset_btn()
     {
-        GameObject go = skinUI.transform.Find("GameObject").gameObject;
-        go.SetActive(false);
+        GameObject panel = skinUI.transform.Find("GameObject").gameObject;
+        panel.SetActive(false);
 
 
         // The highlighted item shrinks back and is forgotten, so tapping it again reopens the panel.
         if (curSkinItemIndex != -1)
         {
-            GameObject oldIndex1 = skinUI.transform.Find("Scroll View/Viewport/Content/item" + curSkinItemIndex).gameObject;
+            GameObject curItem = skinUI.transform.Find("Scroll View/Viewport/Content/item" + curSkinItemIndex).gameObject;
             // A very short duration makes the reset look almost instant when the panel is closed.
-            oldIndex1.transform.DOScale(1f, 0.01f);
+            curItem.transform.DOScale(1f, 0.01f);
             curSkinItemIndex = -1;
         }
 
@@ -128,22 +128,22 @@ public class UICanvas : MonoBehaviour
     public void changeBall_btn()
     {
         int lastItem = Data.GetSkinSelectedData();
-        GameObject lastIndex = skinUI.transform.Find("Scroll View/Viewport/Content/item" + lastItem).gameObject;
-        lastIndex.transform.Find("selected").gameObject.SetActive(false);
+        GameObject lastItemGm = skinUI.transform.Find("Scroll View/Viewport/Content/item" + lastItem).gameObject;
+        lastItemGm.transform.Find("selected").gameObject.SetActive(false);
     
         int curItem = curSkinItemIndex;
         // Writing to PlayerPrefs keeps the chosen skin after restart, and GetSkinSelectedData
         // reads it back later.
         PlayerPrefs.SetInt(Data.skinCurSelectedFlag, curItem);
-        GameObject curIndex = skinUI.transform.Find("Scroll View/Viewport/Content/item" + curItem).gameObject;
-        curIndex.transform.Find("selected").gameObject.SetActive(true);
+        GameObject curItemGm = skinUI.transform.Find("Scroll View/Viewport/Content/item" + curItem).gameObject;
+        curItemGm.transform.Find("selected").gameObject.SetActive(true);
 
         // The ball in play changes right away, not only on the next game.
         ColliderGroup.GetInstance().m_ball.GetComponent<Ball>().ChangeBall(curItem);
 
         // 购买按钮消失
-        GameObject go = skinUI.transform.Find("GameObject/Button").gameObject;
-        go.SetActive(false);
+        GameObject btnChange = skinUI.transform.Find("GameObject/Button").gameObject;
+        btnChange.SetActive(false);
     }
 
 
