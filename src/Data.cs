@@ -63,11 +63,9 @@ public class Data : MonoBehaviour
     {
         String skinStr = GetSkinData();
 
-        String ele = string.Empty;
-
         // Each char of the skin string is one ball, "1" meaning unlocked. GetSkinData makes the
         // string at least ballTotal long; an index at or past its length throws.
-        ele = skinStr.Substring(index, 1);
+        String ele = skinStr.Substring(index, 1);
 
         return ele.Equals("1");
     }

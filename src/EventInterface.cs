@@ -167,7 +167,7 @@ public class EventInterface : MonoBehaviour
     public void setAdvTrue()
     {
         GameObject button = m_game.LoseUI.transform.Find("btnAdv").gameObject;
-        button.gameObject.SetActive(true);
+        button.SetActive(true);
 
     }
 
@@ -188,7 +188,7 @@ public class EventInterface : MonoBehaviour
     public void setKeepOutAdvSpace(string str)
     {
         int space = Int32.Parse(str);
-        GameObject dyUI = m_game.MainUI.transform.Find("dyUI").transform.gameObject;
+        GameObject dyUI = m_game.MainUI.transform.Find("dyUI").gameObject;
         dyUI.transform.localPosition = new Vector3(0, space, 0);
     }
 

@@ -21,16 +21,16 @@ public class GetDeviceInfo : MonoBehaviour
     {
     }
 
-    private int i = 1;
+    private int guiCallCount = 1;
     void OnGUI()
     {
         // OnGUI can run several times per frame, so this counter lets the details be recorded and
         // written only on the first call.
-        if (this.i > 1)
+        if (this.guiCallCount > 1)
         {
             return;
         }
-        i++;
+        guiCallCount++;
 
         // These values are stored on the shared Data instance so other code can read the device
         // details without querying SystemInfo again.
@@ -43,7 +43,7 @@ public class GetDeviceInfo : MonoBehaviour
 
         // The label is cleared before anything is appended, so its text is rebuilt from scratch
         // rather than added to old content.
-        Text.text = "" + "";
+        Text.text = "";
         Text.text += "设备的详细信息";
         Text.text += "\n";
         //当前设备硬件模型

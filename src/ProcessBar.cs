@@ -24,7 +24,7 @@ public class ProcessBar : MonoBehaviour
 
     public static int targetProcess { get; set; }
     public static int curProcess;
-    private float currentAmout;
+    private float currentAmount;
 
     public static bool isEffecting;
     private float m_LastUpdateShowTime;
@@ -54,29 +54,26 @@ public class ProcessBar : MonoBehaviour
         {
             return;
         }
-        float _TargetFps = 5.0f;
-        float _DeltaFPS = _TargetFps / Time.deltaTime;
-
         if (!isEffecting)
         {
-            if (currentAmout < targetProcess)
+            if (currentAmount < targetProcess)
             {
                 // This step is per frame, not per second. For example, a speed of 2 fills the bar
                 // in 50 frames.
-                currentAmout += speed;// 动画调速
-                if (currentAmout > targetProcess)
+                currentAmount += speed;// 动画调速
+                if (currentAmount > targetProcess)
                 {
-                    currentAmout = targetProcess;// 最大为目标读条
+                    currentAmount = targetProcess;// 最大为目标读条
                 }
                 indicator.GetComponent<Text>().text = "" + curProcess;// 文本为数字
-                // currentAmout is a percentage from 0 to 100, so it is divided by 100 to get the
+                // currentAmount is a percentage from 0 to 100, so it is divided by 100 to get the
                 // Image fillAmount range of 0 to 1.
-                processTrans.GetComponent<Image>().fillAmount = currentAmout / 100;// 图像填充1/100
+                processTrans.GetComponent<Image>().fillAmount = currentAmount / 100;// 图像填充1/100
             }
 
             // Draining starts only after the visible fill has caught up with the target and the
             // raw energy equals the maximum.
-            if (Mathf.Abs(targetProcess - currentAmout) <= 0.000001f && curProcess == maxProcess)// 所有能量吃完
+            if (Mathf.Abs(targetProcess - currentAmount) <= 0.000001f && curProcess == maxProcess)// 所有能量吃完
             {
                 isEffecting = true;
                 // The drain stays held until Effect1 sets this flag back to true, which happens
@@ -91,22 +88,22 @@ public class ProcessBar : MonoBehaviour
                 return;
             }
 
-            if (currentAmout > 0)
+            if (currentAmount > 0)
             {
-                currentAmout -= speed2;// 动画调速
-                if (currentAmout < 0)
+                currentAmount -= speed2;// 动画调速
+                if (currentAmount < 0)
                 {
-                    currentAmout = 0;
+                    currentAmount = 0;
                 }
                 // This converts the percentage back to energy units. For example, 50 with a
                 // maximum of 100 gives 50, and with a maximum of 40 gives 20.
-                int tmp = (int)(currentAmout / 100 * maxProcess);
-                indicator.GetComponent<Text>().text = "" + tmp;
-                processTrans.GetComponent<Image>().fillAmount = currentAmout / 100;// 画圈靠这里
+                int shownEnergy = (int)(currentAmount / 100 * maxProcess);
+                indicator.GetComponent<Text>().text = "" + shownEnergy;
+                processTrans.GetComponent<Image>().fillAmount = currentAmount / 100;// 画圈靠这里
             }
             // The reset runs only when the bar is empty and the scene is still in SuperTime, so it
             // fires once per special stage.
-            if (Mathf.Abs(currentAmout) <= 0.000001f &&
+            if (Mathf.Abs(currentAmount) <= 0.000001f &&
                 ColliderGroup.GetInstance().sceneState == ColliderGroup.SceneState.SuperTime)
             {
                 // 进度条显示0
@@ -128,7 +125,7 @@ public class ProcessBar : MonoBehaviour
     {
         indicator.GetComponent<Text>().text = "" + 0;
         processTrans.GetComponent<Image>().fillAmount = 0;
-        currentAmout = 0;
+        currentAmount = 0;
         targetProcess = 0;
         isEffecting = false;
     }

@@ -15,7 +15,7 @@ public class handMoveTest : MonoBehaviour
     private Vector2 currentPos;
 
     public static float g_width, g_height;
-    private float widthRote;
+    private float widthPerDegree;
     public float widthRoteTotal = 360;// 大约手滑过屏幕就是为360度
     private enum slideVector
     {
@@ -42,7 +42,7 @@ public class handMoveTest : MonoBehaviour
 
         // Pixels per degree. For example, a width of 1080 gives 3 pixels per degree, so swiping
         // across the whole width turns the field about 360 degrees.
-        widthRote = g_width / widthRoteTotal;
+        widthPerDegree = g_width / widthRoteTotal;
     }
 
     // Unity更新程序的时机执行的
@@ -92,19 +92,17 @@ public class handMoveTest : MonoBehaviour
             {
                 if (currentPos.x < lastPos.x)
                 {
-                    float tempRote = 1;
                     // The angle matches the distance dragged. For example, 30 pixels at 3 pixels
                     // per degree gives 10 degrees. Swiping left turns about positive Y and swiping
                     // right about negative Y.
-                    rotateSpeed = mouseDelta / widthRote;
+                    rotateSpeed = mouseDelta / widthPerDegree;
                     plane.GetComponent<ColliderGroup>().RotateSelf(new Vector3(0, rotateSpeed, 0));
                     currentVector = slideVector.left;
                 }
 
                 if (currentPos.x > lastPos.x)
                 {
-                    float timeDelta = 1;
-                    rotateSpeed = mouseDelta / widthRote;
+                    rotateSpeed = mouseDelta / widthPerDegree;
                     plane.GetComponent<ColliderGroup>().RotateSelf(new Vector3(0, -rotateSpeed, 0));
                     currentVector = slideVector.right;
                 }
