@@ -74,8 +74,8 @@ public class ColliderLayer : MonoBehaviour {
 	private Tweener tUp;
 	private Tweener tDown;
 	
-	private Tweener tLft;
-	private Tweener tRit;
+	private Tweener tLeft;
+	private Tweener tRight;
 	
 	public void resetAttrib(){
 		if(tUp != null){
@@ -84,11 +84,11 @@ public class ColliderLayer : MonoBehaviour {
 		if(tDown != null){
 			tDown.Pause();
 		}
-		if(tLft != null){
-			tLft.Pause();
+		if(tLeft != null){
+			tLeft.Pause();
 		}
-		if(tRit != null){
-			tRit.Pause();
+		if(tRight != null){
+			tRight.Pause();
 		}
 	}
 	/// <summary>
@@ -496,17 +496,17 @@ public class ColliderLayer : MonoBehaviour {
 	/// <summary>
 	/// Same ping-pong as the bob, as rotation about local Z.
 	/// </summary>
-	private void MoveLft(GameObject gm,float len,float time){
-		tLft = gm.transform.DOLocalRotate(new Vector3(0,0,len),time,RotateMode.LocalAxisAdd);
-		tLft.onComplete = () => {
-			MoveRit(gm,-len,time);
+	private void MoveLeft(GameObject gm,float len,float time){
+		tLeft = gm.transform.DOLocalRotate(new Vector3(0,0,len),time,RotateMode.LocalAxisAdd);
+		tLeft.onComplete = () => {
+			MoveRight(gm,-len,time);
 		}; 
 	}
 	
-	private void MoveRit(GameObject gm,float len,float time){
-		tRit = gm.transform.DOLocalRotate(new Vector3(0,0,len),time,RotateMode.LocalAxisAdd);
-		tRit.onComplete = () => {
-			MoveLft(gm,-len,time);
+	private void MoveRight(GameObject gm,float len,float time){
+		tRight = gm.transform.DOLocalRotate(new Vector3(0,0,len),time,RotateMode.LocalAxisAdd);
+		tRight.onComplete = () => {
+			MoveLeft(gm,-len,time);
 		}; 
 	}
 	
