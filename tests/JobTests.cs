@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job (J1-J14 of the design), each from its start through the example's scene.
+// One test a job, each from its start through the example's scene.
 public class JobTests
 {
 	[Fact]
-	public void J1_StartShowsHomeWithTheBallBouncingOnRingZero()
+	public void StartShowsHomeWithTheBallBouncingOnRingZero()
 	{
 		Scene s = Play.Start();
 		Assert.True(s.Ui("MainUI").activeSelf);
@@ -34,7 +34,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_ClassicRoundScoresEachRingPassed()
+	public void ClassicRoundScoresEachRingPassed()
 	{
 		Scene s = Play.Start();
 		Quaternion home = s.Ring(0).transform.rotation;
@@ -62,7 +62,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_CoinRoundFillsTheBarAndSetsOffSuperMode()
+	public void CoinRoundFillsTheBarAndSetsOffSuperMode()
 	{
 		Scene s = Play.Start();
 		Assert.True(s.Click("MainUI/btnMode2"));
@@ -96,7 +96,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_ThreeRingsInARowBreakTheNextRingAndProtectTheBall()
+	public void ThreeRingsInARowBreakTheNextRingAndProtectTheBall()
 	{
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode1");
@@ -115,7 +115,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_BlockingSegmentEndsTheRoundAndKeepsOnlyAHigherBest()
+	public void BlockingSegmentEndsTheRoundAndKeepsOnlyAHigherBest()
 	{
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode1");
@@ -144,7 +144,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_PauseResumeRestartAndHome()
+	public void PauseResumeRestartAndHome()
 	{
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode1");
@@ -174,7 +174,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_ReviveAsksThePlatformAndResumesOnlyOnItsSuccess()
+	public void ReviveAsksThePlatformAndResumesOnlyOnItsSuccess()
 	{
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode1");
@@ -207,7 +207,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8_GameAdAsksThePlatform()
+	public void GameAdAsksThePlatform()
 	{
 		Scene s = Play.Start();
 		s.Click("MainUI/btnMode1");
@@ -218,7 +218,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_SkinsUnlockByBestScoresAndChangeTheBall()
+	public void SkinsUnlockByBestScoresAndChangeTheBall()
 	{
 		Scene s = Play.Start();
 		PlayerPrefs.SetString(Game.mode1Score_flag, "300");
@@ -254,7 +254,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_HelpAndBack()
+	public void HelpAndBack()
 	{
 		Scene s = Play.Start();
 		Assert.True(s.Click("MainUI/btnHelp"));
@@ -264,7 +264,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_SoundSettingsSilenceEveryClip()
+	public void SoundSettingsSilenceEveryClip()
 	{
 		Scene s = Play.Start();
 		Assert.True(s.Click("MainUI/btnSetting"));
@@ -302,7 +302,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_EscapeTwiceOrYesQuits()
+	public void EscapeTwiceOrYesQuits()
 	{
 		Scene s = Play.Start();
 		s.Key(KeyCode.Escape);
@@ -323,7 +323,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_PlatformSettingsReachTheGame()
+	public void PlatformSettingsReachTheGame()
 	{
 		Scene s = Play.Start();
 		Assert.True(s.Android("setKeepOutAdvSpace", "120"));
@@ -348,7 +348,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_DeviceInfoIsWrittenOnce()
+	public void DeviceInfoIsWrittenOnce()
 	{
 		Scene s = Play.Start();
 		Text info = s.Ui("DeviceInfo").GetComponent<Text>();
