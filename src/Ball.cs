@@ -431,7 +431,6 @@ public class Ball : MonoBehaviour
 
         ballSprite.transform.DOScale(initBallScale, 0.1f);
 
-
         time = initSpeed;
 
         float tmTime = 3f;

@@ -257,8 +257,8 @@ public class ColliderLayer : MonoBehaviour {
 	
 	/// <summary>
 	/// Walks the ring once: runs of holes, each MinVoidBlockNum..MaxVoidBlockNum-1 long, separated
-	/// by MinVoidDistanceNum..MaxVoidDistanceNum-1 solid segments, with voidAreaNum hole runs in all. After
-	/// the last run the remaining segments stay solid. Solid indices go to NormailQuenes.
+	/// by MinVoidDistanceNum..MaxVoidDistanceNum-1 solid segments, with voidAreaNum hole runs in
+	/// all. After the last run the remaining segments stay solid. Solid indices go to NormailQuenes.
 	/// </summary>
 	private void CreateRandGround_Void(){
 		int voidBlock_STATE = 0;
